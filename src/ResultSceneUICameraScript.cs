@@ -20,7 +20,7 @@ public class ResultSceneUICameraScript : MonoBehaviour {
         // Blocks input until the advert check below has run.
         mask.GetComponent<Image>().raycastTarget = true;
         winText.GetComponent<Text>().text = Singleton.Instance.lastGameResultString;
-        AudioSource ads = Singleton.Instance.soundObjArray[2];
+        AudioSource ads = (AudioSource)Singleton.Instance.soundObjArray[2];
         ads.PlayOneShot(Singleton.Instance.lastGameResultClip);
 
         StartCoroutine(IfShowADPanel());
@@ -109,7 +109,7 @@ public class ResultSceneUICameraScript : MonoBehaviour {
                 int tempTotalTimes = PlayerPrefs.GetInt("TotalPlayTimesDouble");
                 PlayerPrefs.SetInt("TotalPlayTimesDouble", tempTotalTimes + 1);
                 //准备对局音效
-                Singleton.Instance.soundObjArray[1].Play();
+                ((AudioSource)Singleton.Instance.soundObjArray[1]).Play();
                 Singleton.Instance.LoadScene("GamingScene");
             }
             

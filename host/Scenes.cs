@@ -250,6 +250,9 @@ public static class Scenes
         var changeSide = Obj("ChangeSidePanel", canvas);
         var changeAnimator = Add<Animator>(changeSide).AddClip("ChangeSideUp", 0.3f, "ChangeSidePanelUpped").AddClip("ChangeSideDown", 0.3f);
         changeAnimator.Clip("ChangeSideDown").behaviour = new AfterChangeSide();
+        changeAnimator.Clip("ChangeSideUp").end = t => t.localScale = new Vector3(1, 1, 1);
+        changeAnimator.Clip("ChangeSideDown").end = t => t.localScale = new Vector3(0, 0, 0);
+        changeSide.transform.localScale = new Vector3(0, 0, 0);
         Add<ChangeSidePanelScript>(changeSide);
         Btn("ChangeSideYes", changeSide, () => changeSide.GetComponent<ChangeSidePanelScript>().ClickYESAnimate());
         Btn("ChangeSideNo", changeSide, () => changeSide.GetComponent<ChangeSidePanelScript>().ClickNO());
@@ -268,7 +271,7 @@ public static class Scenes
         var lunPanAnimator = Add<Animator>(lunPan).AddClip("Normal", 1f, "GameStart").AddClip("SetUp180", 1f, "GameStart")
             .AddClip("180To360", 1f, "ChangeSidePanelYES").AddClip("Current180", 1f, "ChangeSidePanelYES");
         foreach (var (clip, angle) in new[] { ("Normal", 0f), ("SetUp180", 180f), ("180To360", 0f), ("Current180", 180f) })
-            lunPanAnimator.Clip(clip).endRotationZ = angle;
+            lunPanAnimator.Clip(clip).end = t => t.localEulerAngles = new Vector3(0, 0, angle);
         Add<MainBoardScript>(lunPan);
         var buttonPanel = Obj("ButtonPanel", lunPan);
         for (int i = 0; i < 14; i++)
@@ -277,7 +280,9 @@ public static class Scenes
             string name = i == 6 ? "WhiteStore" : i == 13 ? "BlackStore" : (i < 6 ? "White" + (i + 1) : "Black" + (i - 6)) + "Button";
             var slot = Obj(name, buttonPanel, 0, i == 12 ? -120 : 0);
             slot.tag = i.ToString();
-            Add<Button>(slot).onClick.AddListener(() => slot.GetComponent<GameInfo>().ClickQiZi());
+            var button = Add<Button>(slot);
+            button.interactable = false;
+            button.onClick.AddListener(() => slot.GetComponent<GameInfo>().ClickQiZi());
             Add<Animator>(slot).AddClip("BeginAppear", 0.3f, "ShowPlaySide");
             Add<GameInfo>(slot, g => { g.bonusTextpre = bonusText; g.blackBallPre = balls[0]; g.whiteBallPre = balls[1]; g.speed = 2; });
             Add<AudioSource>(slot);

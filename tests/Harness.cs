@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -26,6 +27,33 @@ public abstract class GameTest : IDisposable
     protected static string TextOf(string name) => Get<Text>(name).text;
     protected static AudioSource SingletonSource(int i) => (AudioSource)Singleton.Instance.soundObjArray[i];
     protected static void Run(double seconds) => Engine.Run(seconds);
+
+    protected static UICameraScript Ui => Get<UICameraScript>("UICamera");
+    protected static GameInfo Slot(int i) => ((GameObject)Ui.buttonArray[i]).GetComponent<GameInfo>();
+    protected static int[] Counts() => Enumerable.Range(0, 14).Select(i => Slot(i).currentCount).ToArray();
+    protected static void Tap(string name) => Player.Tap(name);
+    protected static void Tap(int slot) => Player.Tap(Slot(slot).name);
+
+    /// <summary>A game of this mode and side reached from the title screen, at the first step.</summary>
+    protected static void Game(string mode, string side, int level = 1)
+    {
+        Title();
+        Singleton.Instance.playMode = mode;
+        Singleton.Instance.playerSide = side;
+        Singleton.Instance.playerLevel = level;
+        Engine.LoadScene("GamingScene");
+        Run(2.5);
+    }
+
+    /// <summary>Sets every slot's count (0-5 White, 6 White's store, 7-12 Black, 13 Black's store).</summary>
+    protected static void Board(params int[] counts)
+    {
+        for (int i = 0; i < 14; i++)
+        {
+            Slot(i).currentCount = counts[i];
+            Slot(i).UpdateTextNumber(true);
+        }
+    }
 
     /// <summary>The title screen, after its first frame.</summary>
     protected static void Title(bool guided = true)

@@ -131,13 +131,13 @@ namespace UnityEngine
     }
 
     /// <summary>A clip of the scene's animator: answers a trigger (or plays on entry), lasts a while,
-    /// then may set the z rotation and calls its events and its state's behaviour.</summary>
+    /// then may change its object (end) and calls its events and its state's behaviour.</summary>
     public sealed class AnimationClip
     {
         public string name, trigger;
         public float length;
         public bool onEntry;
-        public float? endRotationZ;
+        public Action<Transform> end;
         public string[] events = new string[0];
         public StateMachineBehaviour behaviour;
     }
@@ -183,7 +183,7 @@ namespace UnityEngine
             {
                 var done = current;
                 current = null;
-                if (done.endRotationZ.HasValue) transform.localEulerAngles = new Vector3(0, 0, done.endRotationZ.Value);
+                done.end?.Invoke(transform);
                 foreach (var e in done.events) gameObject.SendMessage(e);
                 done.behaviour?.OnStateExit(this, new AnimatorStateInfo(), 0);
             }

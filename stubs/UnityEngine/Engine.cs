@@ -33,7 +33,7 @@ namespace UnityEngine
         /// <summary>Script exceptions, logged and then skipped as Unity does.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         public static string ActiveScene { get; private set; }
-        public static double Now => frame * (double)FrameTime;
+        public static double Now => frame / 50.0;
 
         public static void RegisterScene(string name, Action builder) => builders[name] = builder;
 

@@ -78,7 +78,7 @@ public class MatchSceneUICameraScript : MonoBehaviour {
     public void ClickCancel()
     {
         //停止协程，停止音乐，按钮音效,加载主页。
-        StopCoroutine(MakePoint());
+        StopAllCoroutines();
         Singleton.Instance.StopPlayTitleBGM();
         Singleton.Instance.PlayButtonEffect();
         Singleton.Instance.LoadScene("TitleScene");

@@ -11,12 +11,13 @@ namespace UnityEngine
     {
         internal bool destroyed;
         string objectName;
+        internal virtual bool Dead => destroyed;
 
         public virtual string name { get => objectName; set => objectName = value; }
 
         public static bool operator ==(Object a, Object b)
         {
-            bool aNull = a is null || a.destroyed, bNull = b is null || b.destroyed;
+            bool aNull = a is null || a.Dead, bNull = b is null || b.Dead;
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
 
@@ -107,6 +108,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        internal override bool Dead => destroyed || gameObject.destroyed;
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }

@@ -248,7 +248,7 @@ public static class Scenes
         Add<DaoJiShiTextScript>(Label("DaoJiShiText", canvas)).bonusTextPref = bonusText;
 
         var changeSide = Obj("ChangeSidePanel", canvas);
-        var changeAnimator = Add<Animator>(changeSide).AddClip("ChangeSideUp", 0.3f, "ChangeSidePanelUpped").AddClip("ChangeSideDown", 0.3f);
+        var changeAnimator = Add<Animator>(changeSide).AddClip("ChangeSideUp", 0.3f, "ChangeSidePanelUpped").AddClip("ChangeSideDown", 0.1f);
         changeAnimator.Clip("ChangeSideDown").behaviour = new AfterChangeSide();
         changeAnimator.Clip("ChangeSideUp").end = t => t.localScale = new Vector3(1, 1, 1);
         changeAnimator.Clip("ChangeSideDown").end = t => t.localScale = new Vector3(0, 0, 0);

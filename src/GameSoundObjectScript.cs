@@ -95,9 +95,9 @@ public class GameSoundObjectScript : MonoBehaviour {
     /// </summary>
     public void StopWaterSound(string targetTag)
     {
-        // Indexing throws for a tag that never got a channel, including one dropped while both
-        // channels were busy.
-        if(ads1.isPlaying && ads1.clip != null && waterDic[targetTag] == 1)
+        // A tag that never got a channel, including one dropped while both channels were busy,
+        // stops nothing.
+        if(ads1.isPlaying && ads1.clip != null && waterDic.GetValueOrDefault(targetTag) == 1)
         {
             if(ads1.clip.name.Equals("水滴移动"))
             {
@@ -105,7 +105,7 @@ public class GameSoundObjectScript : MonoBehaviour {
                 StartStopSound(1);
             }
         }
-        else if(ads2.isPlaying && ads2.clip != null && waterDic[targetTag] == 2)
+        else if(ads2.isPlaying && ads2.clip != null && waterDic.GetValueOrDefault(targetTag) == 2)
         {
             if(ads2.clip.name.Equals("水滴移动"))
             {

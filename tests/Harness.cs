@@ -28,6 +28,13 @@ public abstract class GameTest : IDisposable
     protected static AudioSource SingletonSource(int i) => (AudioSource)Singleton.Instance.soundObjArray[i];
     protected static void Run(double seconds) => Engine.Run(seconds);
 
+    /// <summary>Runs frames until the scene is active (at most the given time).</summary>
+    protected static void RunUntil(string scene, double seconds = 3)
+    {
+        for (int i = 0; i < seconds * 50 && Engine.ActiveScene != scene; i++) Engine.Step();
+        Assert.Equal(scene, Engine.ActiveScene);
+    }
+
     protected static UICameraScript Ui => Get<UICameraScript>("UICamera");
     protected static GameInfo Slot(int i) => ((GameObject)Ui.buttonArray[i]).GetComponent<GameInfo>();
     protected static int[] Counts() => Enumerable.Range(0, 14).Select(i => Slot(i).currentCount).ToArray();

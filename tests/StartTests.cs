@@ -5,13 +5,6 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    /// <summary>Runs frames until the scene is active (at most the given time).</summary>
-    static void RunUntil(string scene, double seconds = 3)
-    {
-        for (int i = 0; i < seconds * 50 && Engine.ActiveScene != scene; i++) Engine.Step();
-        Assert.Equal(scene, Engine.ActiveScene);
-    }
-
     [Fact]
     public void TransitionLoadsTheStoredSceneAfterItsClipAndFadesOut()
     {

@@ -24,11 +24,8 @@ public class ControlsTests : GameTest
     [Fact]
     public void GameTogglesStartFromTheSavedSettingsAndSwitchTheSources()
     {
-        Title();
         PlayerPrefs.SetInt("MusicIsOn", 0);
-        Singleton.Instance.playMode = "Single";
-        Singleton.Instance.playerSide = "Black";
-        Engine.LoadScene("GamingScene");
+        Enter("GamingScene", "Single", "Black");
         Engine.Step();
         var effects = Find("GameSoundObject").GetComponents<AudioSource>();
         Assert.True(Get<AudioSource>("UICamera").mute);

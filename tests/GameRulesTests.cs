@@ -114,40 +114,23 @@ public class GameRulesTests : GameTest
         Assert.Equal("05", TextOf("DaoJiShiText"));
     }
 
-    [Fact]
-    public void WhenWhiteIsEmptyBlacksPitsSweepIntoBlacksStoreAndTheStoresAreCompared()
+    [Theory]
+    [InlineData(new[] { 0, 0, 0, 0, 0, 0, 10, 2, 2, 2, 2, 2, 1, 5 }, 13, 16, "你赢了!")]
+    [InlineData(new[] { 3, 3, 3, 3, 3, 3, 2, 0, 0, 0, 0, 0, 1, 3 }, 6, 20, "胜败乃兵家常事！")]
+    [InlineData(new[] { 0, 0, 0, 0, 0, 0, 10, 1, 1, 1, 1, 1, 1, 4 }, 13, 10, "棋逢对手!")]
+    public void WhenOneSideIsEmptyTheOtherSweepsIntoItsStoreAndTheStoresAreCompared(int[] board, int store, int total, string result)
     {
         Game("Single", "Black");
-        Board(0, 0, 0, 0, 0, 0, 10, 2, 2, 2, 2, 2, 1, 5);
+        Board(board);
         Tap("Black6Button");
         Run(1);
-        Assert.True(Slot(7).canFinalRotate);
+        int last = store - 6;
+        Assert.True(Slot(last).canFinalRotate);
+        Assert.Null(Singleton.Instance.lastGameResultString);
         Run(2);
-        Assert.Equal(16, Slot(13).currentCount);
-        Assert.False(Slot(7).gameObject.activeSelf);
-        Assert.Equal("你赢了!", Singleton.Instance.lastGameResultString);
-    }
-
-    [Fact]
-    public void WhenBlackIsEmptyWhitesPitsSweepIntoWhitesStore()
-    {
-        Game("Single", "Black");
-        Board(3, 3, 3, 3, 3, 3, 2, 0, 0, 0, 0, 0, 1, 3);
-        Tap("Black6Button");
-        Run(3);
-        Assert.Equal(20, Slot(6).currentCount);
-        Assert.Equal("胜败乃兵家常事！", Singleton.Instance.lastGameResultString);
-    }
-
-    [Fact]
-    public void EqualStoresAfterTheSweepAreADraw()
-    {
-        Game("Single", "Black");
-        Board(0, 0, 0, 0, 0, 0, 10, 1, 1, 1, 1, 1, 1, 4);
-        Tap("Black6Button");
-        Run(3);
-        Assert.Equal(10, Slot(13).currentCount);
-        Assert.Equal("棋逢对手!", Singleton.Instance.lastGameResultString);
+        Assert.Equal(total, Slot(store).currentCount);
+        Assert.False(Slot(last).gameObject.activeSelf);
+        Assert.Equal(result, Singleton.Instance.lastGameResultString);
     }
 
     [Fact]

@@ -44,12 +44,18 @@ public abstract class GameTest : IDisposable
     /// <summary>A game of this mode and side reached from the title screen, at the first step.</summary>
     protected static void Game(string mode, string side, int level = 1)
     {
+        Enter("GamingScene", mode, side);
+        Singleton.Instance.playerLevel = level;
+        Run(2.5);
+    }
+
+    /// <summary>Loads the scene from the title screen with this play mode and side chosen.</summary>
+    protected static void Enter(string scene, string mode, string side)
+    {
         Title();
         Singleton.Instance.playMode = mode;
         Singleton.Instance.playerSide = side;
-        Singleton.Instance.playerLevel = level;
-        Engine.LoadScene("GamingScene");
-        Run(2.5);
+        Engine.LoadScene(scene);
     }
 
     /// <summary>Sets every slot's count (0-5 White, 6 White's store, 7-12 Black, 13 Black's store).</summary>

@@ -44,11 +44,8 @@ public class OpponentTests : GameTest
     {
         PlayerPrefs.SetInt("WinTimesSingle", 1);
         PlayerPrefs.SetInt("TotalPlayTimesSingle", 2);
-        Title();
+        Enter("GamingScene", "Single", "White");
         Assert.Equal(3, Singleton.Instance.playerLevel);
-        Singleton.Instance.playMode = "Single";
-        Singleton.Instance.playerSide = "White";
-        Engine.LoadScene("GamingScene");
         Run(2.5);
         Board(4, 4, 3, 4, 6, 4, 0, 1, 0, 1, 0, 4, 1, 0);
         Assert.Equal(12, MoveFrom(7));
@@ -70,10 +67,7 @@ public class OpponentTests : GameTest
     [Fact]
     public void TurnClockRunsThroughTheReserveThenPlaysARandomPit()
     {
-        Title();
-        Singleton.Instance.playMode = "Double";
-        Singleton.Instance.playerSide = "Black";
-        Engine.LoadScene("GamingScene");
+        Enter("GamingScene", "Double", "Black");
         Ui.timeEveryTurn = 1;
         Ui.totalExtraTime = 1;
         Run(2.5);

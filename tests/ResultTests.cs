@@ -14,12 +14,9 @@ public class ResultTests : GameTest
     {
         PlayerPrefs.SetInt("TiLi", tiLi);
         PlayerPrefs.SetInt("ADGamingTimes", adGamingTimes);
-        Title();
-        Singleton.Instance.playMode = mode;
-        Singleton.Instance.playerSide = "Black";
+        Enter("ResultScene", mode, "Black");
         Singleton.Instance.canChangeSide = true;
         Singleton.Instance.lastGameResultString = "你赢了!";
-        Engine.LoadScene("ResultScene");
         Engine.Step();
     }
 

@@ -86,10 +86,7 @@ public class StartTests : GameTest
     [Fact]
     public void MatchSearchCyclesTheDotsAndStartsTheGameOnAMatch()
     {
-        Title();
-        Singleton.Instance.playMode = "Single";
-        Singleton.Instance.playerSide = "Black";
-        Engine.LoadScene("MatchScene");
+        Enter("MatchScene", "Single", "Black");
         Engine.Step();
         Assert.Equal("00:00", TextOf("DaoJiShiText"));
         var dots = new System.Collections.Generic.List<string>();

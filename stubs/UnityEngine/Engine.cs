@@ -229,7 +229,6 @@ namespace UnityEngine
         static void StepOnce()
         {
             frame++;
-            Time.time = (float)Now;
             if (pendingLoad != null && pendingLoad.allowSceneActivation)
             {
                 string name = pendingLoad.sceneName;

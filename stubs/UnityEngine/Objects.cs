@@ -56,7 +56,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -156,7 +155,6 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get => local; set => local = value; }
-        public Vector3 eulerAngles => new Vector3(0, 0, WorldAngle);
         public Vector3 localEulerAngles { get => new Vector3(0, 0, angleZ); set => angleZ = value.z; }
         public void Rotate(Vector3 euler) => angleZ += euler.z;
 

@@ -56,6 +56,10 @@ public class OpponentTests : GameTest
         Assert.Equal(9, ComputerOpening(4, 4, 4, 5, 3, 4, 0, 0, 0, 7, 2, 4, 4, 4, 0));
 
     [Fact]
+    public void LevelFourBlocksTheOpponentsCapture() =>
+        Assert.Equal(8, ComputerOpening(4, 0, 1, 1, 1, 1, 9, 0, 0, 1, 1, 1, 1, 5, 0));
+
+    [Fact]
     public void TheComputerThinksAtLeastThreeSeconds()
     {
         Game("Single", "White", 1);
@@ -141,6 +145,19 @@ public class OpponentTests : GameTest
         Assert.Equal(180f, Find("LunPan").transform.localEulerAngles.z);
         Assert.Equal(UICameraScript.gameTurn.WhiteTurn, Ui.currentGameTurn);
         Assert.True(Unlocked(0));
+    }
+
+    [Fact]
+    public void OtherwiseTheOfferLapsesAndTheComputerMoves()
+    {
+        Game("Single", "Black", 1);
+        int seed = Enumerable.Range(0, 100).First(s => { UnityEngine.Random.InitState(s); return UnityEngine.Random.Range(0, 4) != 0; });
+        UnityEngine.Random.InitState(seed);
+        Tap("Black1Button");
+        Run(1.5);
+        Assert.False(Singleton.Instance.canChangeSide);
+        Assert.NotEqual(-1, MoveFrom(0));
+        Assert.Equal("Black", Singleton.Instance.playerSide);
     }
 
     [Fact]

@@ -106,8 +106,7 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         float size = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
         public MainModule main => new MainModule { system = this };
 
         public struct MainModule
@@ -130,11 +129,11 @@ namespace UnityEngine
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
-    /// <summary>A clip of the scene's animator: answers a trigger (or plays on entry), lasts a while,
+    /// <summary>A clip of the scene's animator: answers the trigger of its name (or plays on entry), lasts a while,
     /// then may change its object (end) and calls its events and its state's behaviour.</summary>
     public sealed class AnimationClip
     {
-        public string name, trigger;
+        public string name;
         public float length;
         public bool onEntry;
         public Action<Transform> end;
@@ -151,7 +150,7 @@ namespace UnityEngine
 
         public Animator AddClip(string name, float length, params string[] events)
         {
-            clips.Add(new AnimationClip { name = name, trigger = name, length = length, events = events });
+            clips.Add(new AnimationClip { name = name, length = length, events = events });
             return this;
         }
 
@@ -189,8 +188,8 @@ namespace UnityEngine
             }
             if (current == null)
             {
-                var next = clips.FirstOrDefault(c => c.trigger != null && GetBool(c.trigger));
-                if (next != null) { parameters[next.trigger] = false; Play(next); }
+                var next = clips.FirstOrDefault(c => GetBool(c.name));
+                if (next != null) { parameters[next.name] = false; Play(next); }
             }
         }
     }
@@ -198,10 +197,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
+    public struct Scene { }
 
     public enum LoadSceneMode { Single, Additive }
 

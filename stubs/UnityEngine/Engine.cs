@@ -77,7 +77,7 @@ namespace UnityEngine
             try { builders[name](); }
             finally { building = false; }
             foreach (var g in objects.Skip(first).ToList()) AwakePending(g, false);
-            SceneManager.RaiseLoaded(new Scene { name = name });
+            SceneManager.RaiseLoaded(new Scene());
         }
 
         internal static AsyncOperation LoadSceneAsync(string name)

@@ -88,7 +88,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the named method, of any access, on every MonoBehaviour of this object.</summary>
-        public void SendMessage(string methodName)
+        internal void SendMessage(string methodName)
         {
             foreach (var mb in GetComponents<MonoBehaviour>())
             {

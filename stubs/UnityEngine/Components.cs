@@ -129,8 +129,9 @@ namespace UnityEngine
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
-    /// <summary>A clip of the scene's animator: answers the trigger of its name (or plays on entry), lasts a while,
-    /// then may change its object (end) and calls its events and its state's behaviour.</summary>
+    /// <summary>A clip of the scene's animator: answers the trigger of its name (or plays on entry),
+    /// lasts a while, then may change its object (end) and calls its events and its state's
+    /// behaviour.</summary>
     public sealed class AnimationClip
     {
         public string name;

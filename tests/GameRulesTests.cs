@@ -133,13 +133,19 @@ public class GameRulesTests : GameTest
         Assert.Equal(result, Singleton.Instance.lastGameResultString);
     }
 
-    [Fact]
-    public void AStoreAboveTheWinScoreWinsAtOnceAndTheResultSceneShowsIt()
+    /// <summary>Black's last stone lands in its store, which then holds more than the win score.</summary>
+    static void BlackPassesTheWinScore(string mode, string side)
     {
-        Game("Single", "Black");
+        Game(mode, side);
         Board(4, 4, 4, 4, 4, 4, 0, 4, 4, 4, 4, 4, 4, 24);
         Tap("Black3Button");
         Run(1.5);
+    }
+
+    [Fact]
+    public void AStoreAboveTheWinScoreWinsAtOnceAndTheResultSceneShowsIt()
+    {
+        BlackPassesTheWinScore("Single", "Black");
         Assert.Equal("你赢了!", Singleton.Instance.lastGameResultString);
         Assert.Equal(1, PlayerPrefs.GetInt("WinTimesSingle"));
         Assert.NotNull(Find("OrangeFlash"));
@@ -152,10 +158,7 @@ public class GameRulesTests : GameTest
     [Fact]
     public void TwoPlayerWinsNameTheWinningColour()
     {
-        Game("Double", "White");
-        Board(4, 4, 4, 4, 4, 4, 0, 4, 4, 4, 4, 4, 4, 24);
-        Tap("Black3Button");
-        Run(1.5);
+        BlackPassesTheWinScore("Double", "White");
         Assert.Equal("黑方胜利！", Singleton.Instance.lastGameResultString);
         Assert.Equal(0, PlayerPrefs.GetInt("WinTimesDouble"));
         Assert.NotNull(Find("BlueFlash"));

@@ -41,11 +41,12 @@ public abstract class GameTest : IDisposable
     protected static void Tap(string name) => Player.Tap(name);
     protected static void Tap(int slot) => Player.Tap(Slot(slot).name);
 
-    /// <summary>A game of this mode and side reached from the title screen, at the first step.</summary>
-    protected static void Game(string mode, string side, int level = 1)
+    /// <summary>A game of this mode and side reached from the title screen, at the first step; a
+    /// null level keeps the one the title's statistics set.</summary>
+    protected static void Game(string mode, string side, int? level = 1)
     {
         Enter("GamingScene", mode, side);
-        Singleton.Instance.playerLevel = level;
+        Singleton.Instance.playerLevel = level ?? Singleton.Instance.playerLevel;
         Run(2.5);
     }
 

@@ -22,7 +22,7 @@ public class OpponentTests : GameTest
     }
 
     /// <summary>The computer (Black, opening) facing a White player at this level and board.</summary>
-    static int ComputerOpening(int level, params int[] board)
+    static int ComputerOpening(int? level, params int[] board)
     {
         Game("Single", "White", level);
         Board(board);
@@ -44,11 +44,8 @@ public class OpponentTests : GameTest
     {
         PlayerPrefs.SetInt("WinTimesSingle", 1);
         PlayerPrefs.SetInt("TotalPlayTimesSingle", 2);
-        Enter("GamingScene", "Single", "White");
+        Assert.Equal(12, ComputerOpening(null, 4, 4, 3, 4, 6, 4, 0, 1, 0, 1, 0, 4, 1, 0));
         Assert.Equal(3, Singleton.Instance.playerLevel);
-        Run(2.5);
-        Board(4, 4, 3, 4, 6, 4, 0, 1, 0, 1, 0, 4, 1, 0);
-        Assert.Equal(12, MoveFrom(7));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // The player's input as the host applies it: taps, holds and drags on the active object of a name,
 // and what the screen shows.
+using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -34,7 +35,8 @@ public static class Player
         foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
     }
 
-    /// <summary>Pointer down, up and click, then the Button's press or the Toggle's flip.</summary>
+    /// <summary>Pointer down, up and click, then the Button's press or the Toggle's flip; an exception
+    /// from the press or flip is reported as the engine reports a script's, and the game goes on.</summary>
     public static void Tap(string name)
     {
         if (!Down(name)) return;
@@ -44,9 +46,13 @@ public static class Player
         foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData());
         var button = go.GetComponent<Button>();
         var toggle = go.GetComponent<Toggle>();
-        if (button != null && button.interactable) button.onClick.Invoke();
-        else if (toggle != null && toggle.interactable) toggle.isOn = !toggle.isOn;
-        else if (button != null || toggle != null) Debug.Log(name + " is locked");
+        try
+        {
+            if (button != null && button.interactable) button.onClick.Invoke();
+            else if (toggle != null && toggle.interactable) toggle.isOn = !toggle.isOn;
+            else if (button != null || toggle != null) Debug.Log(name + " is locked");
+        }
+        catch (Exception e) { Engine.Report(e, go, name); }
     }
 
     public static void Drag(string name, float dx, float dy)

@@ -1,5 +1,5 @@
-// The host's scene builders: they stand in for the game's Unity scenes and prefabs
-// (../shared/scenes.md), creating the objects the scripts look up, their components, inspector
+// The host's scene builders: they stand in for the game's Unity scenes and prefabs,
+// creating the objects the scripts look up, their components, inspector
 // values, button targets and animator clips.
 using System;
 using UnityEngine;

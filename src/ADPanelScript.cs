@@ -33,6 +33,7 @@ public class ADPanelScript : MonoBehaviour
 
     private void StartDaoJiShi()
     {
+        restTime = 7;
         // The "0" prefix assumes a single-digit count; 7 shows as "07s".
         cancelButton.transform.GetChild(0).gameObject.GetComponent<Text>().text = "0" + restTime + "s";
         StartCoroutine(DaoJiShi());
@@ -88,11 +89,12 @@ public class ADPanelScript : MonoBehaviour
 
 
     /// <summary>
-    /// Resets the cancel button as well as hiding the panel, so the next ADPanelUp starts with it
-    /// locked and unlabelled.
+    /// Stops the countdown and resets the cancel button as well as hiding the panel, so the next
+    /// ADPanelUp starts with it locked and unlabelled.
     /// </summary>
     public void RemovePanel()
     {
+        StopAllCoroutines();
         GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
         cancelButton.GetComponent<Button>().interactable = false;
         cancelButton.transform.GetChild(1).gameObject.SetActive(false);

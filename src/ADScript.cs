@@ -59,7 +59,7 @@ public class ADScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Does nothing when no ad is loaded. Nothing here reloads a placement after it is shown.
+	/// Does nothing when no ad is loaded. The listener loads a placement again once its ad is closed.
 	/// </summary>
 	public void PlayTiLiAD()
 	{

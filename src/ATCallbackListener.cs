@@ -40,10 +40,12 @@ public class ATCallbackListener:ATRewardedVideoListener {
 	}
 
 	/// <summary>
-	/// The playTimes placement is rewarded here on close, and only when isReward is true.
+	/// The placement is loaded again for its next showing. The playTimes placement is rewarded here
+	/// on close, and only when isReward is true.
 	/// </summary>
 	public void onRewardedVideoAdPlayClosed(string placementId, bool isReward, ATCallbackInfo callbackInfo){
 		Debug.Log("Developer onRewardedVideoAdPlayClosed------isReward:"+isReward);
+		ATRewardedVideo.Instance.loadVideoAd(placementId, null);
 
         if (isReward && placementId.Equals(playTimesADID))
         {

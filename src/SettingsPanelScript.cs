@@ -49,8 +49,9 @@ public class SettingsPanelScript : MonoBehaviour {
         Singleton.Instance.PlayButtonEffect();
         // Every click first closes all panels, then the branch below reopens the clicked one only
         // if it was closed; a second click on the same button therefore just closes it.
+        bool wasShowing = soundIsShowing;
         ClearUpPanel();
-        if (soundIsShowing) {
+        if (wasShowing) {
             soundIsShowing = false;
             // The opposite trigger is reset first so a queued "Big" from a fast double click
             // cannot reopen the panel after "Small".
@@ -63,16 +64,13 @@ public class SettingsPanelScript : MonoBehaviour {
             soundIsShowing = true;
             backGround.GetComponent<BackGroundScript>().isChildButtonShowing = true;
         }
-        // The other panels were just closed by ClearUpPanel, so their flags must drop too or the
-        // next click on them would try to close instead of open.
-        roleIsShowing = false;
-        personIsShowing = false;
     }
 
     public void ClickRole() {
         Singleton.Instance.PlayButtonEffect();
+        bool wasShowing = roleIsShowing;
         ClearUpPanel();
-        if (roleIsShowing) {
+        if (wasShowing) {
             roleIsShowing = false;
             rolePanel.GetComponent<Animator>().ResetTrigger("Big");
             rolePanel.GetComponent<Animator>().SetTrigger("Small");
@@ -83,14 +81,13 @@ public class SettingsPanelScript : MonoBehaviour {
             roleIsShowing = true;
             backGround.GetComponent<BackGroundScript>().isChildButtonShowing = true;
         }
-        soundIsShowing = false;
-        personIsShowing = false;
     }
 
     public void ClickPerson() {
         Singleton.Instance.PlayButtonEffect();
+        bool wasShowing = personIsShowing;
         ClearUpPanel();
-        if (personIsShowing) {
+        if (wasShowing) {
             personIsShowing = false;
             personPanel.GetComponent<Animator>().ResetTrigger("Big");
             personPanel.GetComponent<Animator>().SetTrigger("Small");
@@ -101,15 +98,14 @@ public class SettingsPanelScript : MonoBehaviour {
             personIsShowing = true;
             backGround.GetComponent<BackGroundScript>().isChildButtonShowing = true;
         }
-        soundIsShowing = false;
-        roleIsShowing = false;
     }
 
     /// <summary>
-    /// Sends "Small" to all three panels and tells the background nothing is open; callers set the
-    /// flag back to true when they open one.
+    /// Sends "Small" to all three panels, drops their flags and tells the background nothing is
+    /// open; callers set the flag back to true when they open one.
     /// </summary>
     public void ClearUpPanel() {
+        soundIsShowing = roleIsShowing = personIsShowing = false;
         soundPanel.GetComponent<Animator>().ResetTrigger("Big");
         soundPanel.GetComponent<Animator>().SetTrigger("Small");
         rolePanel.GetComponent<Animator>().ResetTrigger("Big");

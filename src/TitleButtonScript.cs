@@ -14,15 +14,16 @@ public class TitleButtonScript : MonoBehaviour {
 	}
 
     /// <summary>
-    /// The button is disabled at once to stop double taps starting two games; Start re-enables it
-    /// when the scene loads again.
+    /// A tap that starts a game disables the button at once to stop double taps starting two games;
+    /// Start re-enables it when the scene loads again.
     /// </summary>
     public void ClickButton() {
-        GetComponent<Button>().interactable = false;
         Singleton.Instance.PlayButtonEffect();
         
-        // With no stamina the ad panel is opened instead of a game; stamina is not spent here.
+        // With no stamina the ad panel is opened instead of a game and the button stays usable;
+        // stamina is not spent here.
         if (PlayerPrefs.GetInt("TiLi") > 0) {
+            GetComponent<Button>().interactable = false;
             // The button's tag doubles as the play mode name, so it must be "Single" or the
             // double-player tag.
             Singleton.Instance.playMode = this.gameObject.tag;

@@ -21,22 +21,23 @@ public class ResultTests : GameTest
     }
 
     [Fact]
-    public void TheStaminaAdRefillsStaminaOnceItIsLoaded()
+    public void EveryStaminaAdInARunRefillsStamina()
     {
+        PlayerPrefs.SetInt("TiLi", -71);
+        Title();
+        Tap("SingleButton");
+        Tap("ADYesButton");
+        Assert.Equal("1/72", TextOf("TiLiText"));
+        Assert.Equal(0f, PanelScale());
         PlayerPrefs.SetInt("TiLi", 0);
         Title();
         Tap("SingleButton");
         Tap("ADYesButton");
         Assert.Equal("72/72", TextOf("TiLiText"));
-        Assert.Equal(0f, PanelScale());
-        PlayerPrefs.SetInt("TiLi", 0);
-        Get<ADPanelScript>("ADPanel").ADPanelUp();
-        Tap("ADYesButton");
-        Assert.Equal(0, PlayerPrefs.GetInt("TiLi"));
     }
 
     [Fact]
-    public void DecliningTheStaminaAdAfterTheCountdownGivesTwelve()
+    public void DecliningTheStaminaAdAfterTheCountdownGivesTwelveAndTheStartButtonThenStartsAGame()
     {
         PlayerPrefs.SetInt("TiLi", 0);
         Title();
@@ -46,6 +47,9 @@ public class ResultTests : GameTest
         Assert.Equal("12/72", TextOf("TiLiText"));
         Assert.Equal(0f, PanelScale());
         Assert.False(Get<Button>("CancelButton1").interactable);
+        Tap("DoubleButton");
+        Assert.False(Get<Button>("DoubleButton").interactable);
+        RunUntil("GamingScene");
     }
 
     [Fact]

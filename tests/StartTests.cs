@@ -84,6 +84,29 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void EachShowingOfTheAdPanelCountsDownFromSevenBeforeCancelUnlocks()
+    {
+        PlayerPrefs.SetInt("TiLi", -100);
+        Title();
+        Tap("SingleButton");
+        Tap("ADYesButton");
+        Run(7);
+        Tap("DoubleButton");
+        Assert.Equal("07s", TextOf("CancelText"));
+        Assert.False(Get<Button>("CancelButton1").interactable);
+        Run(7);
+        Tap("CancelButton1");
+        Assert.Equal("-16/72", TextOf("TiLiText"));
+        Tap("SingleButton");
+        Assert.Equal("07s", TextOf("CancelText"));
+        Run(6);
+        Assert.Equal("01s", TextOf("CancelText"));
+        Assert.False(Get<Button>("CancelButton1").interactable);
+        Run(1);
+        Assert.True(Get<Button>("CancelButton1").interactable);
+    }
+
+    [Fact]
     public void MatchSearchCyclesTheDotsAndStartsTheGameOnAMatch()
     {
         Enter("MatchScene", "Single", "Black");

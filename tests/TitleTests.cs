@@ -93,6 +93,19 @@ public class TitleTests : GameTest
         Assert.False(Get<Animator>("PersonPanel").GetBool("Big"));
     }
 
+    [Fact]
+    public void APanelClosedByABackgroundTapOpensOnOneTap()
+    {
+        Title();
+        Tap("Arrow");
+        Run(1);
+        Tap("PersonButton");
+        Tap("BackGround");
+        Tap("PersonButton");
+        Assert.True(Get<Animator>("PersonPanel").GetBool("Big"));
+        Assert.True(Get<BackGroundScript>("BackGround").isChildButtonShowing);
+    }
+
     [Theory]
     [InlineData(3, 8, "37.50", "棋师", 2)]
     [InlineData(0, 0, "单人胜率: 0%", "棋士", 1)]

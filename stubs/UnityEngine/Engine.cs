@@ -176,7 +176,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException, target, m.Name); }
         }
 
-        static void Report(Exception e, object target, string where)
+        public static void Report(Exception e, object target, string where)
         {
             Errors.Add(e);
             Console.Error.WriteLine($"Exception in {target?.GetType().Name}.{where}: {e}");

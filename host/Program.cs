@@ -10,6 +10,7 @@ using UnityEngine;
 
 Scenes.Register();
 Engine.LoadScene("TitleScene");
+Engine.Step(); // as in Unity, input reaches the scene only once its Starts have run
 var lines = new BlockingCollection<string>();
 new Thread(() =>
 {

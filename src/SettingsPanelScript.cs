@@ -52,7 +52,6 @@ public class SettingsPanelScript : MonoBehaviour {
         bool wasShowing = soundIsShowing;
         ClearUpPanel();
         if (wasShowing) {
-            soundIsShowing = false;
             // The opposite trigger is reset first so a queued "Big" from a fast double click
             // cannot reopen the panel after "Small".
             soundPanel.GetComponent<Animator>().ResetTrigger("Big");
@@ -71,7 +70,6 @@ public class SettingsPanelScript : MonoBehaviour {
         bool wasShowing = roleIsShowing;
         ClearUpPanel();
         if (wasShowing) {
-            roleIsShowing = false;
             rolePanel.GetComponent<Animator>().ResetTrigger("Big");
             rolePanel.GetComponent<Animator>().SetTrigger("Small");
         }
@@ -88,7 +86,6 @@ public class SettingsPanelScript : MonoBehaviour {
         bool wasShowing = personIsShowing;
         ClearUpPanel();
         if (wasShowing) {
-            personIsShowing = false;
             personPanel.GetComponent<Animator>().ResetTrigger("Big");
             personPanel.GetComponent<Animator>().SetTrigger("Small");
         }

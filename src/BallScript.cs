@@ -163,7 +163,7 @@ public class BallScript : MonoBehaviour {
     {
         if (Singleton.Instance.playerSide.Equals("White"))
         {
-            GetComponent<RectTransform>().anchoredPosition = new Vector2(-position.x- lunPanAnchoredPosition.x, -position.y + lunPanAnchoredPosition.y);
+            GetComponent<RectTransform>().anchoredPosition = new Vector2(-position.x+ lunPanAnchoredPosition.x, -position.y + lunPanAnchoredPosition.y);
         }
         else
         {

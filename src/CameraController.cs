@@ -48,7 +48,7 @@ public class CameraController : MonoBehaviour {
 			MAIN_CAMERA.orthographicSize = height / 256f;
         }
 
-        MAIN_CAMERA.rect = new Rect(new Vector2((1-width/h)/2,0), new Vector2(1,1));
+        MAIN_CAMERA.rect = new Rect(new Vector2((1-width/h)/2,0), new Vector2(width/h,1));
 
 
     }

@@ -69,6 +69,7 @@ public class MatchSceneUICameraScript : MonoBehaviour {
             int tempTimes = PlayerPrefs.GetInt("ADGamingTimes");
             PlayerPrefs.SetInt("ADGamingTimes", tempTimes + 1);
             MatchSuccess();
+            yield break;
         }
 
         //进行下一轮循环

@@ -66,9 +66,9 @@ public class TiLiTextScript : MonoBehaviour {
         int tiLiValue = PlayerPrefs.GetInt("TiLi");
         int finalValue;
 
-        // Over the cap: neither refill nor spending changes the value here.
+        // Over the cap: a refill leaves the value, spending lowers it.
         if (tiLiValue > 72) {
-            finalValue = tiLiValue;
+            finalValue = tiLiValue + Math.Min(value, 0);
         }
         else {
             // The first refill after the bonus is gone clears the bonus state.
@@ -87,15 +87,15 @@ public class TiLiTextScript : MonoBehaviour {
     }
 
     private void MakeFirstNextAddTime() {
-        // Offline refill: elapsed time is rounded to whole intervals. E.g. with 10-minute
-        // intervals and 25 minutes away, 1500/600 = 2.5 rounds to 2 points.
+        // Offline refill: only whole intervals count. E.g. with 10-minute intervals and 25 minutes
+        // away, 1500/600 = 2.5 gives 2 points.
         TimeSpan lastAndNow = DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("LastRecordTime"));
-        // Seconds past the last whole minute, subtracted so the first countdown lines up; e.g.
-        // 1505 s elapsed gives 5 and a first wait of 595 s.
-        int remainder = (int)lastAndNow.TotalSeconds % 60;
+        // Seconds past the last whole interval, subtracted so the first countdown lines up; e.g.
+        // 1505 s elapsed with 10-minute intervals gives 305 and a first wait of 295 s.
+        int remainder = (int)lastAndNow.TotalSeconds % (addTiLiEveryXMinutes * 60);
         // Zero interval minutes make this a division by zero, so the field must be set above zero
         // in the inspector.
-        int addTimes = (int)Math.Round(lastAndNow.TotalSeconds / addTiLiEveryXMinutes / 60);
+        int addTimes = (int)(lastAndNow.TotalSeconds / addTiLiEveryXMinutes / 60);
         MakeFirstTiLiValue(addTimes);
         PlayerPrefs.SetString("LastRecordTime", DateTime.Now.ToString());
         nextAddTiLiTime = Convert.ToDateTime(PlayerPrefs.GetString("LastRecordTime")).AddSeconds(addTiLiEveryXMinutes * 60 - remainder);

@@ -220,7 +220,7 @@ public class UICameraScript : MonoBehaviour
             }
             AIThingking(AITargetArray);
         }
-
+        Destroy(btn);
 
     }
 
@@ -1081,7 +1081,7 @@ public class UICameraScript : MonoBehaviour
         // The dictionary is cleared first so that this can be called again after a side swap
         // without duplicate-key errors.
         sliderPairDic.Clear();
-        if (Singleton.Instance.playerSide.Equals("Black"))
+        if (Singleton.Instance.playerSide.Equals("White"))
         {
             // The player's own store always drives the left bar.
             sliderPairDic.Add(whiteSlider, leftSlider);

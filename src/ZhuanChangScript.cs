@@ -33,7 +33,7 @@ public class ZhuanChangScript : MonoBehaviour
 
     IEnumerator WillLoadScene(UnityEngine.AsyncOperation loading)
     {
-        yield return (loading.progress > 0.9f);
+        while (loading.progress < 0.9f) yield return null;
         loading.allowSceneActivation = true;
     }
 

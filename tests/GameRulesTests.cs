@@ -172,7 +172,7 @@ public class GameRulesTests : GameTest
         Run(1.5);
         Assert.Equal("0", TextOf("Black3ButtonCount"));
         Assert.Equal("5", TextOf("Black4ButtonCount"));
-        Assert.Equal("1", TextOf("ScoreTextRight"));
-        Assert.Equal(23f, Get<Slider>("RightScoreSlider").value);
+        Assert.Equal("1", TextOf("ScoreTextLeft"));
+        Assert.Equal(23f, Get<Slider>("LeftScoreSlider").value);
     }
 }

@@ -101,12 +101,12 @@ public class OpponentTests : GameTest
     {
         OfferAfterTheOpening();
         int whiteStore = Slot(6).currentCount;
-        string left = TextOf("ScoreTextLeft");
+        string right = TextOf("ScoreTextRight");
         Tap("ChangeSideYes");
         Assert.Equal("Black", Singleton.Instance.playerSide);
         Assert.Equal(whiteStore + 1, Slot(6).currentCount);
-        Assert.Equal((whiteStore + 1).ToString(), TextOf("ScoreTextLeft"));
-        Assert.Equal(left, TextOf("ScoreTextRight"));
+        Assert.Equal((whiteStore + 1).ToString(), TextOf("ScoreTextRight"));
+        Assert.Equal(right, TextOf("ScoreTextLeft"));
         Assert.True(Find("GameSoundObject").GetComponent<AudioSource>().isPlaying);
         Run(1.1);
         Assert.Equal(0f, Find("LunPan").transform.localEulerAngles.z);

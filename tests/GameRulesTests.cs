@@ -5,9 +5,6 @@ using Xunit;
 
 public class GameRulesTests : GameTest
 {
-    static bool Shows(string text) => Engine.Objects().Any(g => g.GetComponent<Text>()?.text == text);
-    static bool Unlocked(int slot) => Slot(slot).GetComponent<Button>().interactable;
-
     [Fact]
     public void BoardStartsWithFourStonesAPitAndBlackToMove()
     {

@@ -23,6 +23,8 @@ public abstract class GameTest : IDisposable
     public void Dispose() => Assert.Empty(Engine.Errors);
 
     protected static GameObject Find(string name) => GameObject.Find(name);
+    /// <summary>Whether any live object's Text reads this.</summary>
+    protected static bool Shows(string text) => Engine.Objects().Any(g => g.GetComponent<Text>()?.text == text);
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
     protected static string TextOf(string name) => Get<Text>(name).text;
     protected static AudioSource SingletonSource(int i) => (AudioSource)Singleton.Instance.soundObjArray[i];
@@ -37,6 +39,7 @@ public abstract class GameTest : IDisposable
 
     protected static UICameraScript Ui => Get<UICameraScript>("UICamera");
     protected static GameInfo Slot(int i) => ((GameObject)Ui.buttonArray[i]).GetComponent<GameInfo>();
+    protected static bool Unlocked(int slot) => Slot(slot).GetComponent<Button>().interactable;
     protected static int[] Counts() => Enumerable.Range(0, 14).Select(i => Slot(i).currentCount).ToArray();
     protected static void Tap(string name) => Player.Tap(name);
     protected static void Tap(int slot) => Player.Tap(Slot(slot).name);

@@ -6,8 +6,6 @@ using Xunit;
 
 public class OpponentTests : GameTest
 {
-    static bool Unlocked(int slot) => Slot(slot).GetComponent<Button>().interactable;
-
     /// <summary>Runs until one of these pits, non-empty now, is emptied by a move; returns it.</summary>
     static int MoveFrom(int first, double seconds = 10)
     {
@@ -74,7 +72,7 @@ public class OpponentTests : GameTest
         Run(2.5);
         Assert.Equal("01", TextOf("DaoJiShiText"));
         var clock = Get<DaoJiShiTextScript>("DaoJiShiText");
-        for (int i = 0; i < 300 && !Engine.Objects().Any(g => g.GetComponent<Text>()?.text == "时不我待"); i++)
+        for (int i = 0; i < 300 && !Shows("时不我待"); i++)
         {
             Engine.Step();
             Thread.Sleep(20);

@@ -147,7 +147,7 @@ public static class Scenes
         Add<Animator>(arrow);
         Add<TitleSceneArrowScript>(arrow);
         TiLi(canvas);
-        var ad = AdPanel(canvas, () => Script<ADPanelScript>("ADPanel").ClickYes(), "ADYesButton",
+        AdPanel(canvas, () => Script<ADPanelScript>("ADPanel").ClickYes(), "ADYesButton",
             () => Script<ADPanelScript>("ADPanel").ClickNo());
 
         var scrollView = Obj("TitleScrollView", canvas);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -29,6 +30,10 @@ public abstract class GameTest : IDisposable
     protected static string TextOf(string name) => Get<Text>(name).text;
     protected static AudioSource SingletonSource(int i) => (AudioSource)Singleton.Instance.soundObjArray[i];
     protected static void Run(double seconds) => Engine.Run(seconds);
+    /// <summary>Makes the stamina countdown due, so the next frame adds a point.</summary>
+    protected static void StaminaCountdownDue() =>
+        typeof(TiLiTextScript).GetField("nextAddTiLiTime", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(Get<TiLiTextScript>("TiLiText"), DateTime.Now.AddSeconds(-1));
 
     /// <summary>Runs frames until the scene is active (at most the given time).</summary>
     protected static void RunUntil(string scene, double seconds = 3)

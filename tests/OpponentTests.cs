@@ -125,13 +125,19 @@ public class OpponentTests : GameTest
         Assert.Equal(0f, Find("ChangeSidePanel").transform.localScale.x);
     }
 
+    /// <summary>A Black player's first move, with the computer's random draw set to swap or not.</summary>
+    static void BlackOpens(bool computerSwaps)
+    {
+        Game("Single", "Black", 1);
+        int seed = Enumerable.Range(0, 100).First(s => { UnityEngine.Random.InitState(s); return (UnityEngine.Random.Range(0, 4) == 0) == computerSwaps; });
+        UnityEngine.Random.InitState(seed);
+        Tap("Black1Button");
+    }
+
     [Fact]
     public void TheComputerMaySwapWithABlackPlayerAfterTheFirstMove()
     {
-        Game("Single", "Black", 1);
-        int seed = Enumerable.Range(0, 100).First(s => { UnityEngine.Random.InitState(s); return UnityEngine.Random.Range(0, 4) == 0; });
-        UnityEngine.Random.InitState(seed);
-        Tap("Black1Button");
+        BlackOpens(computerSwaps: true);
         Run(2);
         Assert.True(Singleton.Instance.canChangeSide);
         Run(2.5);
@@ -145,10 +151,7 @@ public class OpponentTests : GameTest
     [Fact]
     public void OtherwiseTheOfferLapsesAndTheComputerMoves()
     {
-        Game("Single", "Black", 1);
-        int seed = Enumerable.Range(0, 100).First(s => { UnityEngine.Random.InitState(s); return UnityEngine.Random.Range(0, 4) != 0; });
-        UnityEngine.Random.InitState(seed);
-        Tap("Black1Button");
+        BlackOpens(computerSwaps: false);
         Run(1.5);
         Assert.False(Singleton.Instance.canChangeSide);
         Assert.NotEqual(-1, MoveFrom(0));

@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -95,8 +93,7 @@ public class ResultTests : GameTest
         PlayerPrefs.SetInt("TiLi", 10);
         Engine.LoadScene("TitleScene");
         Engine.Step();
-        typeof(TiLiTextScript).GetField("nextAddTiLiTime", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(Get<TiLiTextScript>("TiLiText"), DateTime.Now.AddSeconds(-1));
+        StaminaCountdownDue();
         Engine.Step();
         Assert.Equal("11/72", TextOf("TiLiText"));
         Assert.False(Singleton.Instance.hasAddedBreakableTiLi);

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -192,9 +191,7 @@ public class TitleTests : GameTest
     {
         PlayerPrefs.SetInt("TiLi", 10);
         Title();
-        var script = Get<TiLiTextScript>("TiLiText");
-        typeof(TiLiTextScript).GetField("nextAddTiLiTime", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(script, DateTime.Now.AddSeconds(-1));
+        StaminaCountdownDue();
         Engine.Step(2);
         Assert.Equal("11/72", TextOf("TiLiText"));
         Assert.Matches(@"^00:(09:5\d|10:00)$", TextOf("TiLiCountdown"));

@@ -45,8 +45,6 @@ public class SettingsButtonScript : MonoBehaviour
     /// </summary>
     void InitToggleClickEvent()
     {
-        // The value passed is ignored; each handler flips the saved setting instead, so the toggle
-        // and the save can drift apart.
         musicToggle.GetComponent<Toggle>().onValueChanged.AddListener((bool value) =>
         {
             ClickMusicToggle();
@@ -74,8 +72,8 @@ public class SettingsButtonScript : MonoBehaviour
     /// </summary>
     public void InitMusicAndSound(bool musicOpened, bool soundOpened)
     {
-        // Setting isOn fires onValueChanged, which runs the click handlers and flips the saved
-        // settings.
+        // Setting isOn fires onValueChanged, which runs the click handlers and saves the new
+        // values.
         musicToggle.GetComponent<Toggle>().isOn = musicOpened;
         soundToggle.GetComponent<Toggle>().isOn = soundOpened;
     }
@@ -85,7 +83,7 @@ public class SettingsButtonScript : MonoBehaviour
     /// </summary>
     public void ClickMusicToggle()
     {
-        if (PlayerPrefs.GetInt("MusicIsOn") == 0)
+        if (musicToggle.GetComponent<Toggle>().isOn)
         {
             Singleton.Instance.SetMusic(true);
             //记录存档
@@ -109,7 +107,7 @@ public class SettingsButtonScript : MonoBehaviour
     public void ClickSoundToggle()
     {
         Debug.Log("点击音效");
-        if (PlayerPrefs.GetInt("SoundEffectsIsOn") == 0)
+        if (soundToggle.GetComponent<Toggle>().isOn)
         {
             Singleton.Instance.SetSoundEffect(true);
             // Mutes both effect channels directly; the two-source layout must match the sound

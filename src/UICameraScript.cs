@@ -496,9 +496,10 @@ public class UICameraScript : MonoBehaviour
                 {
                     targetInt -= 14;
                 }
-                // The first own pit whose landing tag is at or past the opponent's threatening pit
-                // is chosen, so that the move drops seeds into that pit and changes its count.
-                if(targetInt >= int.Parse(target.tag) && buttonCount != 0)
+                // The first own pit whose landing tag is at or past the opponent's threatening pit,
+                // on the same lap round the board, is chosen, so that the move drops seeds into
+                // that pit and changes its count.
+                if(targetInt >= int.Parse(target.tag) && (targetInt < buttonTag) == (int.Parse(target.tag) < buttonTag) && buttonCount != 0)
                 {
                     return btn;
                 }
@@ -524,7 +525,7 @@ public class UICameraScript : MonoBehaviour
                 {
                     targetInt -= 14;
                 }
-                if (targetInt >= int.Parse(target.tag) && buttonCount != 0)
+                if (targetInt >= int.Parse(target.tag) && (targetInt < buttonTag) == (int.Parse(target.tag) < buttonTag) && buttonCount != 0)
                 {
                     return btn;
                 }

@@ -48,11 +48,11 @@ public class OpponentTests : GameTest
 
     [Fact]
     public void LevelFourBlocksTheOpponentsExtraMove() =>
-        Assert.Equal(9, ComputerOpening(4, 4, 4, 5, 3, 4, 0, 0, 0, 7, 2, 4, 4, 4, 0));
+        Assert.Equal(11, ComputerOpening(4, 4, 4, 4, 4, 4, 4, 0, 4, 4, 0, 5, 5, 4, 0));
 
     [Fact]
     public void LevelFourBlocksTheOpponentsCapture() =>
-        Assert.Equal(8, ComputerOpening(4, 0, 1, 1, 1, 1, 9, 0, 0, 1, 1, 1, 1, 5, 0));
+        Assert.Equal(11, ComputerOpening(4, 0, 1, 1, 1, 1, 9, 0, 0, 1, 1, 1, 4, 5, 0));
 
     [Fact]
     public void TheComputerThinksAtLeastThreeSeconds()

@@ -25,8 +25,8 @@ public class ADScript : MonoBehaviour
 		ATSDKAPI.initSDK(appID,appKey);    
         ATSDKAPI.setLogDebug(true);
 
-		ATCallbackListener listen1 = new ATCallbackListener();
-		ATRewardedVideo.Instance.setListener(listen1);                                               
+		ATCallbackListener listener = new ATCallbackListener();
+		ATRewardedVideo.Instance.setListener(listener);                                               
 		ATRewardedVideo.Instance.loadVideoAd(tiliADID, null);                                      
         ATRewardedVideo.Instance.loadVideoAd(playTimesADID, null);                                 
 

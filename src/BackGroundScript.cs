@@ -30,7 +30,7 @@ public class BackGroundScript : MonoBehaviour , IPointerClickHandler,IEventSyste
 
 	GameObject settingsPanel;
 	Vector3 originPosition;
-	float settingPanelheight;
+	float settingPanelHeight;
 	public GameObject imagePanel;
 	GameObject arrowButton;
 	void Awake()
@@ -56,8 +56,8 @@ public class BackGroundScript : MonoBehaviour , IPointerClickHandler,IEventSyste
 
 		originPosition = GetComponent<RectTransform>().anchoredPosition;
 		// The slide distance is the panel height less 10.
-		settingPanelheight = settingsPanel.GetComponent<RectTransform> ().sizeDelta.y - 10;
-		EffectScaleInital (screenSize);
+		settingPanelHeight = settingsPanel.GetComponent<RectTransform> ().sizeDelta.y - 10;
+		EffectScaleInitial (screenSize);
 
 	}
 
@@ -65,7 +65,7 @@ public class BackGroundScript : MonoBehaviour , IPointerClickHandler,IEventSyste
     /// Uses the smaller of 720/w and 1280/h. On a 1080x2400 canvas that is min(0.667, 0.533) =
     /// 0.533.
     /// </summary>
-    void EffectScaleInital(Vector2 canvasSize)
+    void EffectScaleInitial(Vector2 canvasSize)
     {
         GameObject BGEffect = GameObject.Find("BGEffect");
 
@@ -126,11 +126,11 @@ public class BackGroundScript : MonoBehaviour , IPointerClickHandler,IEventSyste
         {
             // The last step can overshoot, so the end position is snapped exactly. totalMove is
             // reset for the next slide.
-            if (totalMove >= settingPanelheight)
+            if (totalMove >= settingPanelHeight)
             {
                 goUp = false;
                 totalMove = 0;
-                GetComponent<RectTransform>().anchoredPosition = new Vector2(originPosition.x, originPosition.y + settingPanelheight);
+                GetComponent<RectTransform>().anchoredPosition = new Vector2(originPosition.x, originPosition.y + settingPanelHeight);
                 hasUped = true;
                 arrowButton.GetComponent<Button>().interactable = true;
             }
@@ -142,7 +142,7 @@ public class BackGroundScript : MonoBehaviour , IPointerClickHandler,IEventSyste
         }
         else if (goDown)
         {
-            if (totalMove >= settingPanelheight)
+            if (totalMove >= settingPanelHeight)
             {
                 goDown = false;
                 totalMove = 0;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// The animator must carry that behaviour, or the lookup returns null.
 /// </summary>
 public class ChangeSidePanelScript : MonoBehaviour {
-	private AfterChangeSide scri;
+	private AfterChangeSide afterChangeSide;
 
 	GameObject uiCamera;
     public  bool canChangeSidePanelDown= false;
@@ -19,9 +19,9 @@ public class ChangeSidePanelScript : MonoBehaviour {
     void Start ()
 	{
 
-		Animator my = GetComponent<Animator> ();
-		scri=my.GetBehaviour<AfterChangeSide>();
-		scri.scr = this;
+		Animator animator = GetComponent<Animator> ();
+		afterChangeSide=animator.GetBehaviour<AfterChangeSide>();
+		afterChangeSide.scr = this;
 	}
 
 	void Update ()

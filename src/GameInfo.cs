@@ -536,7 +536,7 @@ public class GameInfo : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler,I
 
 		// The sweep only stops when this pit touches the store it was sent to. Collisions with the
 		// black and white balls are ignored.
-		if(this.canFinalRotate == true && int.Parse(other.tag) == finalWholeIndex){
+		if(this.canFinalRotate == true && int.Parse(other.tag) == finalHoleIndex){
 			StopFinalRotate ();
 	
 		}
@@ -552,12 +552,12 @@ public class GameInfo : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler,I
 	void StopFinalRotate(){
 
 		// The store is found by its tag, so tags "6" and "13" must each be unique.
-		GameObject finalWholeButton = GameObject.FindGameObjectWithTag (finalWholeIndex + "");
+		GameObject finalHoleButton = GameObject.FindGameObjectWithTag (finalHoleIndex + "");
 
 		if (currentCount > 0) {
-			finalWholeButton.GetComponent<GameInfo> ().currentCount += this.currentCount;
+			finalHoleButton.GetComponent<GameInfo> ().currentCount += this.currentCount;
 
-			finalWholeButton.GetComponent<GameInfo> ().UpdateTextNumber (false);
+			finalHoleButton.GetComponent<GameInfo> ().UpdateTextNumber (false);
 		}
 		this.currentCount = 0;
 
@@ -566,9 +566,9 @@ public class GameInfo : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler,I
 		this.gameObject.SetActive (false);
 		// Pit 7 (13 − 6) or pit 0 (6 − 6) is taken as the last pit of the sweep, and only its
 		// arrival starts the score comparison.
-		if (int.Parse(this.tag) == finalWholeIndex-6) {
+		if (int.Parse(this.tag) == finalHoleIndex-6) {
 			
-			finalWholeIndex = -1;
+			finalHoleIndex = -1;
 			ScoreCompare ();
 		}
 	}
@@ -693,11 +693,11 @@ public class GameInfo : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler,I
 
 
 	public float w=0.3f;
-	int finalWholeIndex=-1;
+	int finalHoleIndex=-1;
 
 
-	public void StartFinalRotate(int WholeIndex,int fanalIndex){
-		finalWholeIndex = WholeIndex;
+	public void StartFinalRotate(int holeIndex,int finalIndex){
+		finalHoleIndex = holeIndex;
 		canFinalRotate = true;
 		Vector2 anchoredPosi = this.GetComponent<RectTransform> ().anchoredPosition;
 		// Acos only gives 0 to π, so the sign is flipped for pits on one side, and which side

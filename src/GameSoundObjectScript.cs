@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class GameSoundObjectScript : MonoBehaviour {
 
-    bool gameSoundStoping1 = false;
-    bool gameSoundStoping2 = false;
+    bool gameSoundStopping1 = false;
+    bool gameSoundStopping2 = false;
 
     AudioSource[] adsArray;
     AudioSource ads1;
@@ -33,7 +33,7 @@ public class GameSoundObjectScript : MonoBehaviour {
 	void Update () {
 		// Only one channel fades per frame; if both are fading, the second waits until the first
 		// has stopped.
-		if(gameSoundStoping1 && ads1.isPlaying)
+		if(gameSoundStopping1 && ads1.isPlaying)
         {
             ads1.volume -= 1.0f * Time.deltaTime;
             if(ads1.volume <= 0)
@@ -41,7 +41,7 @@ public class GameSoundObjectScript : MonoBehaviour {
                 StopSound(1);
             }
         }
-        else if(gameSoundStoping2 && ads2.isPlaying)
+        else if(gameSoundStopping2 && ads2.isPlaying)
         {
             ads2.volume -= 1.0f * Time.deltaTime;
             if(ads2.volume <= 0)
@@ -119,31 +119,31 @@ public class GameSoundObjectScript : MonoBehaviour {
     {
         if(channel == 1)
         {
-            gameSoundStoping1 = true;
+            gameSoundStopping1 = true;
         }
         else if(channel == 2)
         {
-            gameSoundStoping2 = true;
+            gameSoundStopping2 = true;
         }
     }
 
-    public void StopSound(int chanel)
+    public void StopSound(int channel)
     {
-        if(chanel == 1)
+        if(channel == 1)
         {
             ads1.Stop();
             ads1.clip = null;
             // Volume goes back to 1 so the next clip on this channel starts at full level after a
             // fade.
             ads1.volume = 1;
-            gameSoundStoping1 = false;
+            gameSoundStopping1 = false;
         }
-        else if(chanel == 2)
+        else if(channel == 2)
         {
             ads2.Stop();
             ads2.clip = null;
             ads2.volume = 1;
-            gameSoundStoping2 = false;
+            gameSoundStopping2 = false;
         }
     }
 }

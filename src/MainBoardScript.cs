@@ -119,7 +119,7 @@ public class MainBoardScript : MonoBehaviour {
 
         //给12生肖控制器设置位置
         GameObject.Find("ShengXiaoPanel").GetComponent<ShengXiaoScript>().positionArray = tempArrayList;
-        GameObject.Find("ShengXiaoPanel").GetComponent<ShengXiaoScript>().SetShangXiaoPosition
+        GameObject.Find("ShengXiaoPanel").GetComponent<ShengXiaoScript>().SetShengXiaoPosition
             (tempArrayList, this.GetComponent<RectTransform>().anchoredPosition);
     }
 

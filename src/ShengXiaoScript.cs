@@ -21,7 +21,7 @@ public class ShengXiaoScript : MonoBehaviour {
     /// Expects at least 12 entries of boxed Vector2 and at least 12 children; fewer of either
     /// throws.
     /// </summary>
-    public void SetShangXiaoPosition(ArrayList positionArray, Vector2 panelPosition) {
+    public void SetShengXiaoPosition(ArrayList positionArray, Vector2 panelPosition) {
         // 面板位置
         GetComponent<RectTransform>().anchoredPosition = panelPosition;
         // 各生肖位置

@@ -218,7 +218,7 @@ public class UICameraScript : MonoBehaviour
                     AITargetArray.Add(t);
                 }
             }
-            AIThingking(AITargetArray);
+            AIThinking(AITargetArray);
         }
         Destroy(btn);
 
@@ -228,7 +228,7 @@ public class UICameraScript : MonoBehaviour
     /// The levels are: 1 random, 2 capture if possible, 3 extra move then capture, 4 adds blocking
     /// of the opponent's threats.
     /// </summary>
-    void AIThingking(ArrayList targetsArray)
+    void AIThinking(ArrayList targetsArray)
     {
         int level = Singleton.Instance.playerLevel;
         switch (level)
@@ -247,9 +247,9 @@ public class UICameraScript : MonoBehaviour
             //延长行动
             case 3:
                 
-                GameObject continueousActionGO =  AIContinueousActionGO(targetsArray);
+                GameObject continuousActionGO =  AIContinuousActionGO(targetsArray);
 
-                if(continueousActionGO == null)
+                if(continuousActionGO == null)
                 {
                     AIGetCoinGo(targetsArray);
                     if (AIFinalObject != null)
@@ -261,13 +261,13 @@ public class UICameraScript : MonoBehaviour
                 }
                 else
                 {
-                    Debug.Log("Target3连续行动" + continueousActionGO);
-                    continueousActionGO.GetComponent<GameInfo>().ClickQiZi();
+                    Debug.Log("Target3连续行动" + continuousActionGO);
+                    continuousActionGO.GetComponent<GameInfo>().ClickQiZi();
                 }
 
                 break;
             case 4:
-                GameObject target4 = AIContinueousActionGO(targetsArray);
+                GameObject target4 = AIContinuousActionGO(targetsArray);
 
                 if (target4 == null)
                 {
@@ -288,7 +288,7 @@ public class UICameraScript : MonoBehaviour
 
     }
 
-    GameObject AICheckOtherContinueousAction()
+    GameObject AICheckOtherContinuousAction()
     {
         ArrayList otherSideArray = AIGetOtherSideArray();
         // This is the same landing-in-store test, applied to the opponent's pits so level 4 can
@@ -312,7 +312,7 @@ public class UICameraScript : MonoBehaviour
         ArrayList otherSideArray = AIGetOtherSideArray();
         ArrayList zeroHoleArray = AIGetOtherZeroHoleArray();
 
-        ArrayList qiuZiTargetArray = new ArrayList();
+        ArrayList quZiTargetArray = new ArrayList();
         ArrayList zeroPairArray = new ArrayList();
 
         if (zeroHoleArray.Count > 0)
@@ -336,7 +336,7 @@ public class UICameraScript : MonoBehaviour
                     if (targetInt == int.Parse(zeroHole.tag) && otherHoleCount != 0)
                     {
                         Debug.Log("targetInt" + targetInt + "ZeroTag" + zeroHole.tag + "ButtonTag" + otherHole.tag + "Value" + otherHoleCount);
-                        qiuZiTargetArray.Add(otherHole);
+                        quZiTargetArray.Add(otherHole);
                         zeroPairArray.Add(zeroHole);
                     }
 
@@ -345,7 +345,7 @@ public class UICameraScript : MonoBehaviour
 
             }
 
-            if (qiuZiTargetArray.Count > 0)
+            if (quZiTargetArray.Count > 0)
             {
                 int maxCount = 0;
                 GameObject maxPair = null;
@@ -484,7 +484,7 @@ public class UICameraScript : MonoBehaviour
 
     GameObject MakePoHuaiLxxdTarget(ArrayList targetsArray)
     {
-        GameObject target = AICheckOtherContinueousAction();
+        GameObject target = AICheckOtherContinuousAction();
         if (target != null)
         {
             foreach (GameObject btn in targetsArray)
@@ -560,7 +560,7 @@ public class UICameraScript : MonoBehaviour
         return finalGo;
     }
 
-    GameObject AIContinueousActionGO(ArrayList targetsArray)
+    GameObject AIContinuousActionGO(ArrayList targetsArray)
     {
         for (int i = targetsArray.Count - 1; i > -1; i--)
         {
@@ -615,7 +615,7 @@ public class UICameraScript : MonoBehaviour
         Debug.Log("Goal" + goal);
         foreach (GameObject target in targetArray)
         {
-            int goalCount = int.Parse(goal.tag);
+            int goalTag = int.Parse(goal.tag);
             int targetTag = int.Parse(target.tag);
             int targetValue = target.GetComponent<GameInfo>().currentCount;
             int targetSum = targetTag + targetValue;
@@ -630,7 +630,7 @@ public class UICameraScript : MonoBehaviour
                 targetSum -= 14;
             }
             // An empty pit never counts, because clicking it moves nothing.
-            if (targetSum == goalCount && targetValue != 0)
+            if (targetSum == goalTag && targetValue != 0)
             {
                 return target;
             }
@@ -1109,9 +1109,9 @@ public class UICameraScript : MonoBehaviour
 
         GameObject leftScoreText = GameObject.Find("ScoreTextLeft");
         GameObject rightScoreText = GameObject.Find("ScoreTextRight");
-        string tmpeText = leftScoreText.GetComponent<Text>().text;
+        string tmpText = leftScoreText.GetComponent<Text>().text;
         leftScoreText.GetComponent<Text>().text = rightScoreText.GetComponent<Text>().text;
-        rightScoreText.GetComponent<Text>().text = tmpeText;
+        rightScoreText.GetComponent<Text>().text = tmpText;
 
         MakeScoreSliderPair();
     }

@@ -48,9 +48,8 @@ public class BackGroundScript : MonoBehaviour , IPointerClickHandler,IEventSyste
         Vector2 textureOriginSize = new Vector2(720f,1280f);
         Vector2 screenSize = gameObject.GetComponentInParent<Canvas> ().GetComponent<RectTransform> ().sizeDelta;
 		
-		Vector2 texture = textureOriginSize;
         //算出背景图片等比拉伸的高度，设置背景的位置偏移到屏幕的底部
-		float texture_to_screen = (float)(screenSize.x * texture.y/ texture.x)/2;
+		float texture_to_screen = screenSize.x * textureOriginSize.y/ textureOriginSize.x/2;
 		GetComponent <RectTransform>().anchoredPosition = new Vector2 (0,texture_to_screen - screenSize.y/2);
 
 

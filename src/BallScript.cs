@@ -44,12 +44,10 @@ public class BallScript : MonoBehaviour {
     {
         GameObject lunPan = GameObject.Find("LunPan");
         lunPanAnchoredPosition = lunPan.GetComponent<RectTransform>().anchoredPosition;
-        Vector2 lunPanPosition = new Vector2(lunPanAnchoredPosition.x, lunPanAnchoredPosition.y);
 
 
-        Vector2 posOne = new Vector2(GameObject.Find("White6Button").GetComponent<RectTransform>().anchoredPosition.x,
-                                     GameObject.Find("White6Button").GetComponent<RectTransform>().anchoredPosition.y);
-        r = Vector2.Distance(new Vector2(0, 0), posOne);
+        Vector2 posOne = GameObject.Find("White6Button").GetComponent<RectTransform>().anchoredPosition;
+        r = Vector2.Distance(Vector2.zero, posOne);
 
     }
 	void Update ()
@@ -123,7 +121,6 @@ public class BallScript : MonoBehaviour {
             {
 				GameObject targetOb = (GameObject)operatingArray [currentOperatingCount];
 				targetOb.GetComponent<GameInfo> ().IncreaseCount (targetOb,false);
-				float scale = ((float)operatingArray.Count -currentOperatingCount)/ operatingArray.Count;
 
 				GetComponent<RectTransform> ().localScale = new Vector3 ((float)(operatingArray.Count-currentOperatingCount-1)/operatingArray.Count,
 					(float)(operatingArray.Count-currentOperatingCount-1)/operatingArray.Count,(float)(operatingArray.Count-currentOperatingCount-1)/operatingArray.Count);
@@ -178,11 +175,11 @@ public class BallScript : MonoBehaviour {
         {
             if (position.x > 0)
             {
-                temW += (float)System.Math.PI;
+                temW += Mathf.PI;
             }
             else
             {
-                temW = -temW + (float)System.Math.PI;
+                temW = -temW + Mathf.PI;
             }
         }
 

@@ -38,12 +38,10 @@ public class BallTest : MonoBehaviour {
 		GameObject lunPan = GameObject.Find ("LunPan");
 		this.lunPanPosition = lunPan.GetComponent<RectTransform>().position;
 		lunPanAnchoredPosition = lunPan.GetComponent<RectTransform>().anchoredPosition;
-        Vector2 lunPanPosition = new Vector2( lunPanAnchoredPosition.x , lunPanAnchoredPosition.y );
 
 
-		Vector2 posOne = new Vector2 (GameObject.Find ("White6Button").GetComponent<RectTransform>().anchoredPosition.x,
-			GameObject.Find ("White6Button").GetComponent<RectTransform>().anchoredPosition.y);
-		r =  Vector2.Distance (new Vector2 (0, 0), posOne);
+		Vector2 posOne = GameObject.Find ("White6Button").GetComponent<RectTransform>().anchoredPosition;
+		r =  Vector2.Distance (Vector2.zero, posOne);
 
 		canRotate = true;
 	}

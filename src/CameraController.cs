@@ -42,7 +42,7 @@ public class CameraController : MonoBehaviour {
         else
         {
             width = screenWidth;
-            height = screenWidth / ratio;;
+            height = screenWidth / ratio;
 
 			Debug.Log ("width" + width+"height"+height+"screenHeight"+screenHeight);
 			MAIN_CAMERA.orthographicSize = height / 256f;

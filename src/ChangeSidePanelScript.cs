@@ -119,30 +119,28 @@ public class ChangeSidePanelScript : MonoBehaviour {
 			Destroy(GameObject.Find("TitleSoundObject2"));
 		}
 
-		GameObject theUICamera = GameObject.Find ("UICamera");
-
 	    Debug.Log("换座后： 玩家"+Singleton.Instance.playerSide);
 
 		string side = null;
 
-		if ((Singleton.Instance.playerSide.Equals ("White") && theUICamera.GetComponent<UICameraScript> ().currentGameTurn == UICameraScript.gameTurn.BlackTurn) ||
-			(Singleton.Instance.playerSide.Equals ("Black") && theUICamera.GetComponent<UICameraScript> ().currentGameTurn == UICameraScript.gameTurn.WhiteTurn)) {
+		if ((Singleton.Instance.playerSide.Equals ("White") && uiCamera.GetComponent<UICameraScript> ().currentGameTurn == UICameraScript.gameTurn.BlackTurn) ||
+			(Singleton.Instance.playerSide.Equals ("Black") && uiCamera.GetComponent<UICameraScript> ().currentGameTurn == UICameraScript.gameTurn.WhiteTurn)) {
 				Debug.Log ("SecondStep");
 			if (!Singleton.Instance.canChangeSide && Singleton.Instance.playMode.Equals ("Single")) 
 			{
 				side = "RenJi";
-				uiCamera.GetComponent<UICameraScript>().daoJiShiText.GetComponent<DaoJiShiTextScript>().BeginJiShi(theUICamera.GetComponent<UICameraScript>().timeEveryTurn, side);
-				StartCoroutine (uiCamera.GetComponent<UICameraScript> ().AIStep (theUICamera.GetComponent<UICameraScript> ().MakeAIThinkingTime ()));
+				uiCamera.GetComponent<UICameraScript>().daoJiShiText.GetComponent<DaoJiShiTextScript>().BeginJiShi(uiCamera.GetComponent<UICameraScript>().timeEveryTurn, side);
+				StartCoroutine (uiCamera.GetComponent<UICameraScript> ().AIStep (uiCamera.GetComponent<UICameraScript> ().MakeAIThinkingTime ()));
 			}  else 
 			{
 				side = "Player2";
-				uiCamera.GetComponent<UICameraScript>().daoJiShiText.GetComponent<DaoJiShiTextScript>().BeginJiShi(theUICamera.GetComponent<UICameraScript>().timeEveryTurn, side );
+				uiCamera.GetComponent<UICameraScript>().daoJiShiText.GetComponent<DaoJiShiTextScript>().BeginJiShi(uiCamera.GetComponent<UICameraScript>().timeEveryTurn, side );
 			}
 		} else 
 		{
 			side = "Player";
 			Debug.Log("PlayerSecondStep");
-			uiCamera.GetComponent<UICameraScript>().daoJiShiText.GetComponent<DaoJiShiTextScript>().BeginJiShi(theUICamera.GetComponent<UICameraScript>().timeEveryTurn,side);
+			uiCamera.GetComponent<UICameraScript>().daoJiShiText.GetComponent<DaoJiShiTextScript>().BeginJiShi(uiCamera.GetComponent<UICameraScript>().timeEveryTurn,side);
 		}
     }
 

@@ -40,9 +40,9 @@ public class DaoJiShiTextScript : MonoBehaviour {
 		uicamera = GameObject.Find ("UICamera");
 		// Each side starts with the shared reserve plus half a second; AddExtraTime floors it and
 		// adds 0.9, so a reserve of 10 becomes 10.9 seconds.
-		playerExtraTime = GameObject.Find ("UICamera").GetComponent<UICameraScript> ().totalExtraTime + 1/2f;
-		player2ExtraTime = GameObject.Find ("UICamera").GetComponent<UICameraScript> ().totalExtraTime + 1/2f;
-		aiExtraTime = GameObject.Find ("UICamera").GetComponent<UICameraScript> ().totalExtraTime + 1/2f;
+		playerExtraTime = uicamera.GetComponent<UICameraScript> ().totalExtraTime + 0.5f;
+		player2ExtraTime = uicamera.GetComponent<UICameraScript> ().totalExtraTime + 0.5f;
+		aiExtraTime = uicamera.GetComponent<UICameraScript> ().totalExtraTime + 0.5f;
 		buttonArray = uicamera.GetComponent<UICameraScript> ().buttonArray;
 
 	}
@@ -71,8 +71,7 @@ public class DaoJiShiTextScript : MonoBehaviour {
 		
 				// Only the seconds part of the span is shown, so a span above 59 seconds wraps
 				// round.
-				string string_format = string.Format ("{0:D2}", ts.Seconds);
-				GetComponent<Text> ().text = "" + string_format.Substring (0, string_format.Length);
+				GetComponent<Text> ().text = string.Format ("{0:D2}", ts.Seconds);
 
 			} else {
 				AddExtraTime ();
@@ -136,7 +135,7 @@ public class DaoJiShiTextScript : MonoBehaviour {
 			}
 			this.isUsingExtraTime = true;
 			this.lastUseExtraTimeDate = DateTime.Now;
-			this.playerExtraTime = (float)Math.Floor(playerExtraTime)+9f/10;
+			this.playerExtraTime = (float)Math.Floor(playerExtraTime)+0.9f;
 
 			this.targetTime = DateTime.Now.AddSeconds (this.playerExtraTime);
 
@@ -148,7 +147,7 @@ public class DaoJiShiTextScript : MonoBehaviour {
 			}
 			this.isUsingExtraTime = true;
 			this.lastUseExtraTimeDate = DateTime.Now;
-			this.player2ExtraTime = (float)Math.Floor(player2ExtraTime)+9f/10;
+			this.player2ExtraTime = (float)Math.Floor(player2ExtraTime)+0.9f;
 
 			this.targetTime = DateTime.Now.AddSeconds (this.player2ExtraTime);
 
@@ -161,7 +160,7 @@ public class DaoJiShiTextScript : MonoBehaviour {
 			}
 			this.isUsingExtraTime = true;
 			this.lastUseExtraTimeDate = DateTime.Now;
-			this.aiExtraTime = (float)Math.Floor(aiExtraTime)+9f/10;
+			this.aiExtraTime = (float)Math.Floor(aiExtraTime)+0.9f;
 
 			this.targetTime = DateTime.Now.AddSeconds (this.aiExtraTime);
 

@@ -91,13 +91,13 @@ public class GameInfo : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler,I
 
 
 		GameObject white6 = GameObject.Find ("White6Button");
-		Vector2 white6Pos = new Vector2 (white6.GetComponent<RectTransform> ().anchoredPosition.x, white6.GetComponent<RectTransform> ().anchoredPosition.y);
+		Vector2 white6Pos = white6.GetComponent<RectTransform> ().anchoredPosition;
 
 
 
 		// The radius is how far White6Button sits from the anchor origin. The end-game sweep moves
 		// pits along this circle.
-		r = Vector2.Distance (new Vector2 (0, 0), white6Pos);
+		r = Vector2.Distance (Vector2.zero, white6Pos);
 
 
 
@@ -319,7 +319,7 @@ public class GameInfo : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler,I
 			if((!Singleton.Instance.canChangeSide || uiCamera.GetComponent<UICameraScript>().theFirstStep) && Singleton.Instance.playMode.Equals("Single")){
 				side = "RenJi";
 
-				StartCoroutine(uiCamera.GetComponent<UICameraScript>().AIStep(UnityEngine.GameObject.Find("UICamera").GetComponent<UICameraScript>().MakeAIThinkingTime()));
+				StartCoroutine(uiCamera.GetComponent<UICameraScript>().AIStep(uiCamera.GetComponent<UICameraScript>().MakeAIThinkingTime()));
 
 			}
 			else if(Singleton.Instance.playMode.Equals("Double")){
@@ -678,7 +678,7 @@ public class GameInfo : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler,I
 		if(Singleton.Instance.canFirstStep){
 			// The flag is cleared first so that FirstStep runs only once.
 			Singleton.Instance.canFirstStep = false;
-			UnityEngine.GameObject.Find("UICamera").GetComponent<UICameraScript>().FirstStep();
+			uiCamera.GetComponent<UICameraScript>().FirstStep();
 		}
 	}
 

@@ -81,9 +81,8 @@ public class MainBoardScript : MonoBehaviour {
     {
         //获得面板中心到黑六按钮的长度
         Vector2 tempPosition = GameObject.Find("Black6Button").GetComponent<RectTransform>().anchoredPosition;
-        Vector2 zero = Vector2.zero;
         // Radius of the ring is taken from the Black6Button distance to the panel centre.
-        float length = Vector2.Distance(tempPosition, zero);
+        float length = Vector2.Distance(tempPosition, Vector2.zero);
         //获取12个按钮
         GameObject buttonPanel = GameObject.Find("ButtonPanel");
         //将位置依次存入该数组
@@ -111,7 +110,7 @@ public class MainBoardScript : MonoBehaviour {
                 GameObject tempObj = buttonPanel.transform.GetChild(i).gameObject;
                 // Slots are 30 degrees apart, offset by 15; slot 0 sits at 15 degrees, giving
                 // (-r·sin15°, -r·cos15°), just left of straight down.
-                Vector2 position = new Vector3(-length * Mathf.Sin((30f * 0.5f + 30f * count) * Mathf.PI / 180f), -length * Mathf.Cos((30f * 0.5f + 30f * count) * Mathf.PI / 180f));
+                Vector2 position = new Vector2(-length * Mathf.Sin((30f * 0.5f + 30f * count) * Mathf.PI / 180f), -length * Mathf.Cos((30f * 0.5f + 30f * count) * Mathf.PI / 180f));
                 tempObj.GetComponent<RectTransform>().anchoredPosition = position;
                 tempArrayList.Add(position);
             }

@@ -25,8 +25,7 @@ public class MatchScenePanelScript : MonoBehaviour
         {
             PlayerPrefs.SetInt("TotalPlayTimesSingle", 0);
         }
-        int tempTimes = 0;
-        tempTimes = PlayerPrefs.GetInt("TotalPlayTimesSingle");
+        int tempTimes = PlayerPrefs.GetInt("TotalPlayTimesSingle");
         PlayerPrefs.SetInt("TotalPlayTimesSingle", tempTimes + 1);
 
         Singleton.Instance.PlaySoundGameStart();

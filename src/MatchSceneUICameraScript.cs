@@ -65,7 +65,7 @@ public class MatchSceneUICameraScript : MonoBehaviour {
         if (Random.Range(0, 3) < 1f)
         {
             // Cancel is disabled so a match cannot be abandoned during the transition.
-            GameObject.Find("CancelButton").GetComponent<UnityEngine.UI.Button>().interactable = false;
+            GameObject.Find("CancelButton").GetComponent<Button>().interactable = false;
             int tempTimes = PlayerPrefs.GetInt("ADGamingTimes");
             PlayerPrefs.SetInt("ADGamingTimes", tempTimes + 1);
             MatchSuccess();

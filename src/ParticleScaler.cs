@@ -27,7 +27,7 @@ public class ParticleScaler : MonoBehaviour {
         float scaleFactor;
         float designHeight = 1280;
         float designScreenScale = designWidth / designHeight;
-        float screenScale = (float)Screen.width / (float)Screen.height;
+        float screenScale = (float)Screen.width / Screen.height;
         if (screenScale < designScreenScale)
         {
             scaleFactor = screenScale / designScreenScale;

@@ -42,7 +42,7 @@ public class TiLiTextScript : MonoBehaviour {
         // Only hours, minutes and seconds are shown; a wait of a day or more would lose the days
         // part.
         TimeSpan timeSpan = nextAddTiLiTime - DateTime.Now;
-        string nextAddTiLiTimeString = string.Format("{0:D2}" + ":" + "{1:D2}" + ":" + "{2:D2}",
+        string nextAddTiLiTimeString = string.Format("{0:D2}:{1:D2}:{2:D2}",
             timeSpan.Hours,
             timeSpan.Minutes,
             timeSpan.Seconds);

@@ -198,7 +198,6 @@ public class UICameraScript : MonoBehaviour
         
         yield return new WaitForSeconds(delay);
 
-        GameObject btn = new GameObject();
         ArrayList AITargetArray = new ArrayList();
         if (Singleton.Instance.playMode.Equals("Single"))
         {
@@ -206,21 +205,18 @@ public class UICameraScript : MonoBehaviour
             {
                 for (int i = 7; i < 13; i++)
                 {
-                    GameObject t = (GameObject)buttonArray[i];
-                    AITargetArray.Add(t);
+                    AITargetArray.Add(buttonArray[i]);
                 }
             }
             else if (Singleton.Instance.playerSide.Equals("Black") && currentGameTurn == gameTurn.WhiteTurn)
             {
                 for (int i = 0; i < 6; i++)
                 {
-                    GameObject t = (GameObject)buttonArray[i];
-                    AITargetArray.Add(t);
+                    AITargetArray.Add(buttonArray[i]);
                 }
             }
             AIThinking(AITargetArray);
         }
-        Destroy(btn);
 
     }
 
@@ -411,16 +407,14 @@ public class UICameraScript : MonoBehaviour
         {
             for (int i = 0; i < 6; i++)
             {
-                GameObject target = (GameObject)buttonArray[i];
-                otherSideArray.Add(target);
+                otherSideArray.Add(buttonArray[i]);
             }
         }
         else if (Singleton.Instance.playerSide.Equals("Black") && currentGameTurn == gameTurn.WhiteTurn)
         {
             for (int i = 7; i < 13; i++)
             {
-                GameObject target = (GameObject)buttonArray[i];
-                otherSideArray.Add(target);
+                otherSideArray.Add(buttonArray[i]);
             }
         }
         return otherSideArray;
@@ -964,10 +958,8 @@ public class UICameraScript : MonoBehaviour
         Instantiate(orangeFlashPre, winImage.transform);
         Instantiate(blueFlashPre, winImage.transform);
         ads.clip = null;
-        string str = "棋逢对手!";
-        Object ski = Resources.Load<AudioClip>("Sounds/胜利结算");
-        Singleton.Instance.lastGameResultClip = (AudioClip)ski;
-        Singleton.Instance.lastGameResultString = str;
+        Singleton.Instance.lastGameResultClip = Resources.Load<AudioClip>("Sounds/胜利结算");
+        Singleton.Instance.lastGameResultString = "棋逢对手!";
 
         StartCoroutine(ToResultScene());
     }
@@ -1004,20 +996,16 @@ public class UICameraScript : MonoBehaviour
             {
                 if (who.Equals(Singleton.Instance.playerSide))
                 {
-                    string str = "你赢了!";
-                    Object ski = Resources.Load<AudioClip>("Sounds/胜利结算");
-                    Singleton.Instance.lastGameResultClip = (AudioClip)ski;
-                    Singleton.Instance.lastGameResultString = str;
+                    Singleton.Instance.lastGameResultClip = Resources.Load<AudioClip>("Sounds/胜利结算");
+                    Singleton.Instance.lastGameResultString = "你赢了!";
 
                     int winTimes = PlayerPrefs.GetInt("WinTimesSingle");
                     PlayerPrefs.SetInt("WinTimesSingle", (winTimes + 1));
                 }
                 else
                 {
-                    string str = "胜败乃兵家常事！";
-                    Object ski = Resources.Load<AudioClip>("Sounds/失败结算");
-                    Singleton.Instance.lastGameResultClip = (AudioClip)ski;
-                    Singleton.Instance.lastGameResultString = str;
+                    Singleton.Instance.lastGameResultClip = Resources.Load<AudioClip>("Sounds/失败结算");
+                    Singleton.Instance.lastGameResultString = "胜败乃兵家常事！";
                 }
 
             }
@@ -1025,17 +1013,13 @@ public class UICameraScript : MonoBehaviour
             {
                 if (who.Equals("White"))
                 {
-                    string str = "白方胜利！";
-                    Object ski = Resources.Load<AudioClip>("Sounds/胜利结算");
-                    Singleton.Instance.lastGameResultClip = (AudioClip)ski;
-                    Singleton.Instance.lastGameResultString = str;
+                    Singleton.Instance.lastGameResultClip = Resources.Load<AudioClip>("Sounds/胜利结算");
+                    Singleton.Instance.lastGameResultString = "白方胜利！";
                 }
                 else
                 {
-                    string str = "黑方胜利！";
-                    Object ski = Resources.Load<AudioClip>("Sounds/胜利结算");
-                    Singleton.Instance.lastGameResultClip = (AudioClip)ski;
-                    Singleton.Instance.lastGameResultString = str;
+                    Singleton.Instance.lastGameResultClip = Resources.Load<AudioClip>("Sounds/胜利结算");
+                    Singleton.Instance.lastGameResultString = "黑方胜利！";
                 }
 
 
@@ -1121,10 +1105,6 @@ public class UICameraScript : MonoBehaviour
         // The bar is set to max minus the score, so it shrinks as the score grows. For example,
         // max 24 and score 10 give 14.
         targetSlider.GetComponent<Slider>().value = targetSlider.GetComponent<Slider>().maxValue - value;
-        float limitX = targetSlider.GetComponent<RectTransform>().sizeDelta.x;
-        float currentValueX = targetSlider.GetComponent<Slider>().value;
-        float maxValueX = targetSlider.GetComponent<Slider>().maxValue;
-        float minValueX = targetSlider.GetComponent<Slider>().minValue;
 
         GameObject particle = Instantiate(particlePre, targetSlider.transform);
 
@@ -1165,8 +1145,7 @@ public class UICameraScript : MonoBehaviour
     {
         // The float overload of Random.Range can return both bounds, so the delay is between 3 and
         // 9 seconds by default.
-        float AiThinkingTime = Random.Range(aiThinkingTimeMin, aiThinkingTimeMax);
-        return AiThinkingTime;
+        return Random.Range(aiThinkingTimeMin, aiThinkingTimeMax);
     }
 
     //-----来自于设置按钮的指令

@@ -62,7 +62,7 @@ public class MatchSceneUICameraScript : MonoBehaviour {
         }
 
         //测试成功进行匹配
-        if (Random.Range(0, 3) < 1f)
+        if (Random.Range(0, 3) < 1)
         {
             // Cancel is disabled so a match cannot be abandoned during the transition.
             GameObject.Find("CancelButton").GetComponent<Button>().interactable = false;

@@ -1185,23 +1185,23 @@ public class UICameraScript : MonoBehaviour
         {
             soundIsOn = false;
             AudioSource[] audioSources = soundObject.GetComponents<AudioSource>();
-            // This relies on GameSoundObject having at least two AudioSources, with the start clip
-            // first and the water clip second.
-            AudioSource gameStartClip = audioSources[0];
-            AudioSource waterClip = audioSources[1];
+            // This relies on GameSoundObject having at least two AudioSources, its two effect
+            // channels.
+            AudioSource ads1 = audioSources[0];
+            AudioSource ads2 = audioSources[1];
 
-            gameStartClip.mute = true;
-            waterClip.mute = true;
+            ads1.mute = true;
+            ads2.mute = true;
         }
         else
         {
             soundIsOn = true;
             AudioSource[] audioSources = soundObject.GetComponents<AudioSource>();
-            AudioSource gameStartClip = audioSources[0];
-            AudioSource waterClip = audioSources[1];
+            AudioSource ads1 = audioSources[0];
+            AudioSource ads2 = audioSources[1];
 
-            gameStartClip.mute = false;
-            waterClip.mute = false;
+            ads1.mute = false;
+            ads2.mute = false;
         }
 
         settingsButton.GetComponent<SettingsButtonScript>().InitMusicAndSound(musicIsOn, soundIsOn);

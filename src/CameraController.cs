@@ -29,7 +29,7 @@ public class CameraController : MonoBehaviour {
         float screenWidth = Screen.width;
         float screenHeight = Screen.height;
 		float ratio = screenWidth / screenHeight;
-		float point = 0.5625f;
+		float point = ScaleWithWidth / ScaleWithHeight;
         float width;
         float height;
         if (ratio > point)

@@ -476,6 +476,15 @@ public class UICameraScript : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Whether sowing from pit buttonTag, whose last seed lands on landingTag, drops a seed into
+    /// pitTag on the same lap round the board.
+    /// </summary>
+    static bool SowsInto(int buttonTag, int landingTag, int pitTag)
+    {
+        return landingTag >= pitTag && (landingTag < buttonTag) == (pitTag < buttonTag);
+    }
+
     GameObject MakePoHuaiLxxdTarget(ArrayList targetsArray)
     {
         GameObject target = AICheckOtherContinuousAction();
@@ -493,7 +502,7 @@ public class UICameraScript : MonoBehaviour
                 // The first own pit whose landing tag is at or past the opponent's threatening pit,
                 // on the same lap round the board, is chosen, so that the move drops seeds into
                 // that pit and changes its count.
-                if(targetInt >= int.Parse(target.tag) && (targetInt < buttonTag) == (int.Parse(target.tag) < buttonTag) && buttonCount != 0)
+                if(SowsInto(buttonTag, targetInt, int.Parse(target.tag)) && buttonCount != 0)
                 {
                     return btn;
                 }
@@ -519,7 +528,7 @@ public class UICameraScript : MonoBehaviour
                 {
                     targetInt -= 14;
                 }
-                if (targetInt >= int.Parse(target.tag) && (targetInt < buttonTag) == (int.Parse(target.tag) < buttonTag) && buttonCount != 0)
+                if (SowsInto(buttonTag, targetInt, int.Parse(target.tag)) && buttonCount != 0)
                 {
                     return btn;
                 }
